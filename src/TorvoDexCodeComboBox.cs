@@ -103,9 +103,10 @@ namespace RenveVel
                 // with the typed text, so "01" and 1 do not match.
                 if ((value != null && value != DBNull.Value) && (box.Text == value.ToString()))
                 {
+                    // The value that matched is selected, so int codes select as string codes do.
                     // Setting SelectedValue fires SelectedIndexChanged, which writes the code back
                     // into the text box with matching turned off.
-                    this.ComboBoxCodeValue.SelectedValue = box.Text;
+                    this.ComboBoxCodeValue.SelectedValue = value;
                 }
             }
             

@@ -86,10 +86,17 @@ namespace RenveVel
         /// <param name="e">イベント引数です。</param>
         protected override void OnLeave(EventArgs e)
         {
-            // Leave always writes back the saved colours. With no selection colour set, those are
-            // still Color.Empty, which resets the properties to their inherited values.
-            this.ForeColor = this.foreColor;
-            this.BackColor = this.backColor;
+            // Leave writes back only the colours that Enter replaced, under the same conditions.
+            if (this.selectionForeColor != Color.Empty)
+            {
+                this.ForeColor = this.foreColor;
+            }
+
+            if (this.selectionBackColor != Color.Empty)
+            {
+                this.BackColor = this.backColor;
+            }
+
             base.OnLeave(e);
         }
 

@@ -132,11 +132,17 @@ namespace RenveVel
         /// <param name="e">イベント引数です。</param>
         protected override void OnLeave(EventArgs e)
         {
-            // Leave always writes back the saved colours. If no selection colour was ever set, the
-            // saved values are still Color.Empty, and assigning Empty resets the property to its
-            // inherited value.
-            this.ForeColor = this.foreColor;
-            this.BackColor = this.backColor;
+            // Leave writes back only the colours that Enter replaced, under the same conditions.
+            if (this.selectionForeColor != Color.Empty)
+            {
+                this.ForeColor = this.foreColor;
+            }
+
+            if (this.selectionBackColor != Color.Empty)
+            {
+                this.BackColor = this.backColor;
+            }
+
             // Leaving the control resets previousName to empty.
             this.previousName = string.Empty;
 
@@ -155,10 +161,9 @@ namespace RenveVel
             // untouched.
             if (this.enabledBackColor != Color.Empty)
             {
-                // The normal background is restored only when one has been saved. Otherwise the
-                // else branch runs, even while enabled: it saves the current colour and applies
-                // the disabled colour.
-                if (this.Enabled == true && this.backColor != Color.Empty)
+                // An enabled control gets its normal background back only when one has been
+                // saved.
+                if (this.Enabled == true)
                 {
                     if (this.backColor != Color.Empty)
                     {
