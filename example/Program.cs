@@ -1,6 +1,7 @@
 namespace RenveVel.Example
 {
     using System;
+    using System.Collections.Generic;
     using System.Data;
     using System.Drawing;
     using System.Windows.Forms;
@@ -24,7 +25,6 @@ namespace RenveVel.Example
             form.ClosingMessage = "閉じますか？";
 
             RenveVel panel = new RenveVel();
-            panel.Name = "Panel";
             panel.Bounds = new Rectangle(10, 10, 120, 30);
             panel.BorderColor = Color.Red;
             panel.EnabledBackColor = Color.Gray;
@@ -45,7 +45,7 @@ namespace RenveVel.Example
             comboBox.BorderColor = Color.Green;
             comboBox.SelectionBackColor = Color.LightCyan;
             comboBox.SetTopBlank = true;
-            comboBox.AddItems(new System.Collections.Generic.List<object> { "Apple", "Banana" });
+            comboBox.AddItems(new List<object> { "Apple", "Banana" });
 
             DataTable table = new DataTable();
             table.Columns.Add("Code", typeof(int));
