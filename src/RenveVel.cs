@@ -52,16 +52,18 @@ namespace RenveVel
                 if (this.Enabled == true)
                 {
                     // A freshly enabled control gets its normal colour back only if one was saved
-                    // while disabled.
+                    // while disabled. The saved colour is then dropped, so the next disable saves
+                    // the colour set since.
                     if (this.backColor != Color.Empty)
                     {
                         this.BackColor = this.backColor;
+                        this.backColor = Color.Empty;
                     }
                 }
                 else
                 {
-                    // The normal background is saved once, on the first disable, so repeated
-                    // disables do not overwrite it with the disabled colour.
+                    // The normal background is saved only while none is saved, so a repeated
+                    // disable does not overwrite it with the disabled colour.
                     if (this.backColor == Color.Empty)
                     {
                         this.backColor = this.BackColor;
@@ -92,6 +94,7 @@ namespace RenveVel
                     Graphics g = Graphics.FromHdc(hdc);
                     Rectangle rect = new Rectangle(0, 0, this.Width, this.Height);
                     ControlPaint.DrawBorder(g, rect, this.borderColor, ButtonBorderStyle.Solid);
+                    g.Dispose();
                     m.Result = new IntPtr(1);
                     // The device context is released in the same pass that obtained it.
                     DCUtility.ReleaseDC(m.HWnd, hdc);

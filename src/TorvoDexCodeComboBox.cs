@@ -44,6 +44,11 @@ namespace RenveVel
         public void AllClear()
         {
             // Clearing the items first means clearing the text afterwards finds nothing to match.
+            // Bound items can be cleared only once the data source is released. Releasing it
+            // empties DisplayMember, so that is set back for the next data source.
+            string displayMember = this.DisplayMember;
+            this.ComboBoxCodeValue.DataSource = null;
+            this.DisplayMember = displayMember;
             this.ComboBoxCodeValue.Items.Clear();
             this.TextBoxCodeNo.Text = string.Empty;
         }
@@ -96,17 +101,18 @@ namespace RenveVel
                 {
                     // Propertyを取得
                     PropertyInfo property = type.GetProperty(this.ValueMember);
-                    value = property.GetValue(obj, null);
+                    value = property == null ? obj : property.GetValue(obj, null);
                 }
 
                 // Null and DBNull values never match. The match compares the value's string form
                 // with the typed text, so "01" and 1 do not match.
                 if ((value != null && value != DBNull.Value) && (box.Text == value.ToString()))
                 {
-                    // The value that matched is selected, so int codes select as string codes do.
-                    // Setting SelectedValue fires SelectedIndexChanged, which writes the code back
-                    // into the text box with matching turned off.
-                    this.ComboBoxCodeValue.SelectedValue = value;
+                    // The item that matched is selected, so int codes and items without a
+                    // ValueMember select as string codes do. Setting SelectedItem fires
+                    // SelectedIndexChanged, which writes the code back into the text box with
+                    // matching turned off.
+                    this.ComboBoxCodeValue.SelectedItem = obj;
                 }
             }
             

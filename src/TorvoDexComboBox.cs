@@ -118,6 +118,7 @@ namespace RenveVel
                     Graphics g = Graphics.FromHdc(hdc);
                     Rectangle rect = new Rectangle(0, 0, this.Width, this.Height);
                     ControlPaint.DrawBorder(g, rect, this.borderColor, ButtonBorderStyle.Solid);
+                    g.Dispose();
                     m.Result = new IntPtr(1);
                     // The device context is released in the same pass that obtained it.
                     DCUtility.ReleaseDC(m.HWnd, hdc);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace RenveVel
@@ -182,6 +183,7 @@ namespace RenveVel
 
                     //配置した当該コントロールの境界線を輪郭処理し、輪郭色を設定
                     ControlPaint.DrawBorder(g, rc, borderColor, ButtonBorderStyle.Solid);
+                    g.Dispose();
 
                     //真偽
                     m.Result = (IntPtr)1;
@@ -234,7 +236,10 @@ namespace RenveVel
             //追加行分ループし、登録
             foreach (DataGridViewRow row in rows)
             {
-                this.Rows.Add(row);
+                // A row belongs to one grid only, so a copy with the row's values is added.
+                DataGridViewRow copy = (DataGridViewRow)row.Clone();
+                copy.SetValues(row.Cells.Cast<DataGridViewCell>().Select(cell => cell.Value).ToArray());
+                this.Rows.Add(copy);
             }
         }
 
@@ -276,7 +281,8 @@ namespace RenveVel
             //追加列分ループし、登録
             foreach (DataGridViewColumn column in columns)
             {
-                this.Columns.Add(column);
+                // A column belongs to one grid only, so a copy is added.
+                this.Columns.Add((DataGridViewColumn)column.Clone());
             }
         }
         #endregion

@@ -96,6 +96,8 @@ namespace RenveVel
         /// </summary>
         public TorvoDexForm(Color color)
         {
+            InitializeComponent();
+
             // Color.Empty means no transparency key. Any other colour makes the form's pixels of
             // exactly that colour see-through.
             if (color == Color.Empty)
@@ -163,11 +165,12 @@ namespace RenveVel
             if (this.Enabled && this.backColor != Color.Empty)
             {
                 this.BackColor = this.backColor;
+                this.backColor = Color.Empty;
             }
             else
             {
-                // The colour is captured a single time. A BackColor assigned after that capture is
-                // replaced by the captured colour at the next re-enable.
+                // The colour is captured at each disable and dropped at the re-enable, so a
+                // BackColor assigned while enabled is the one restored.
                 if (this.backColor == Color.Empty)
                 {
                     this.backColor = this.BackColor;

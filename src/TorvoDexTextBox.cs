@@ -93,9 +93,9 @@ namespace RenveVel
         /// <param name="e">イベント引数です。</param>
         protected override void OnEnter(EventArgs e)
         {
-            // The original colour is saved only while nothing is saved yet. On a later entry the
-            // control already shows the selection colour, and saving again would lose the
-            // original.
+            // The original colour is saved only while nothing is saved yet. On an entry with no
+            // Leave before it the control already shows the selection colour, and saving again
+            // would lose the original.
             if (this.selectionForeColor != Color.Empty)
             {
                 if (this.foreColor == Color.Empty)
@@ -132,15 +132,18 @@ namespace RenveVel
         /// <param name="e">イベント引数です。</param>
         protected override void OnLeave(EventArgs e)
         {
-            // Leave writes back only the colours that Enter replaced, under the same conditions.
-            if (this.selectionForeColor != Color.Empty)
+            // Leave writes back only the saved colours that Enter replaced, under the same
+            // conditions, and drops them, so the next Enter saves the colours set since.
+            if (this.selectionForeColor != Color.Empty && this.foreColor != Color.Empty)
             {
                 this.ForeColor = this.foreColor;
+                this.foreColor = Color.Empty;
             }
 
-            if (this.selectionBackColor != Color.Empty)
+            if (this.selectionBackColor != Color.Empty && this.backColor != Color.Empty)
             {
                 this.BackColor = this.backColor;
+                this.backColor = Color.Empty;
             }
 
             // Leaving the control resets previousName to empty.
@@ -162,12 +165,14 @@ namespace RenveVel
             if (this.enabledBackColor != Color.Empty)
             {
                 // An enabled control gets its normal background back only when one has been
-                // saved.
+                // saved. The saved colour is then dropped, so the next disable saves the colour
+                // set since.
                 if (this.Enabled == true)
                 {
                     if (this.backColor != Color.Empty)
                     {
                         this.BackColor = this.backColor;
+                        this.backColor = Color.Empty;
                     }
                 }
                 else
@@ -215,6 +220,7 @@ namespace RenveVel
                     // the outer edge.
                     Rectangle rect = new Rectangle(0, 0, this.Width, this.Height);
                     ControlPaint.DrawBorder(g, rect, this.borderColor, ButtonBorderStyle.Solid);
+                    g.Dispose();
                     // A result of 1 is returned for the message after the border is drawn.
                     m.Result = new IntPtr(1);
                     // Each device context taken by GetDCEx is released in the same pass, so one is

@@ -32,7 +32,7 @@ namespace RenveVel.Tests
             }
         }
 
-        /// <summary>無効時背景色が無効の間だけ示されることを確認します。</summary>
+        /// <summary>無効時背景色が無効の間だけ示され、有効の間に設定した色に戻ることを確認します。</summary>
         [Fact]
         public void EnabledBackColorShowsWhileDisabled()
         {
@@ -49,6 +49,10 @@ namespace RenveVel.Tests
                     Assert.Equal(Color.Gray, control.BackColor);
                     control.Enabled = true;
                     Assert.Equal(Color.White, control.BackColor);
+                    control.BackColor = Color.Yellow;
+                    control.Enabled = false;
+                    control.Enabled = true;
+                    Assert.Equal(Color.Yellow, control.BackColor);
                 }
             }
         }

@@ -34,17 +34,18 @@ namespace RenveVel.Tests
             }
         }
 
-        /// <summary>文字列コードの表とオブジェクトのリストでもコードで項目が選ばれることを確認します。</summary>
+        /// <summary>文字列コードの表、オブジェクトのリスト、ValueMemberのない文字列のリストでもコードで項目が選ばれることを確認します。</summary>
         [Fact]
         public void CodeMatchesRowsAndObjectProperties()
         {
             List<Fruit> fruits = new List<Fruit> { new Fruit { Code = 1, Name = "Apple" }, new Fruit { Code = 2, Name = "Banana" }, new Fruit { Code = 3, Name = "Cherry" } };
             TorvoDexCodeComboBox rows = this.Bound(this.Table(typeof(string)));
             TorvoDexCodeComboBox objects = this.Bound(fruits);
+            TorvoDexCodeComboBox strings = new TorvoDexCodeComboBox { DataSource = new List<string> { "1", "2", "3" } };
 
-            using (TorvoDexForm form = Ui.Show(rows, objects))
+            using (TorvoDexForm form = Ui.Show(rows, objects, strings))
             {
-                foreach (TorvoDexCodeComboBox codeComboBox in new[] { rows, objects })
+                foreach (TorvoDexCodeComboBox codeComboBox in new[] { rows, objects, strings })
                 {
                     codeComboBox.CodeNo = "3";
                     Assert.Equal(2, codeComboBox.SelectedIndex);

@@ -32,7 +32,7 @@ namespace RenveVel.Tests
             }
         }
 
-        /// <summary>列と行がリストと別のグリッドから追加され、clearFlgで先に消されることを確認します。</summary>
+        /// <summary>列と行がリストと別のグリッドから（その写しとして）追加され、clearFlgで先に消されることを確認します。</summary>
         [Fact]
         public void AddRowsAndColumnsAppendOrReplace()
         {
@@ -59,6 +59,10 @@ namespace RenveVel.Tests
                 grid.AddRows(source.Rows, true);
                 Assert.Equal(new[] { "C" }, this.Names(grid));
                 Assert.Equal(2, grid.Rows.Count);
+                Assert.Equal("6", grid.Rows[1].Cells[0].Value);
+                grid.Rows[0].Cells[0].Value = "7";
+                Assert.Equal("5", source.Rows[0].Cells[0].Value);
+                Assert.Same(source, source.Columns[0].DataGridView);
             }
         }
 

@@ -10,7 +10,7 @@ namespace RenveVel.Tests
     /// <summary>TorvoDexTextBoxとTorvoDexComboBoxの入力と表示のテスト。</summary>
     public class TorvoDexTextBoxTests
     {
-        /// <summary>選択時の色が入力中だけ示され、Leaveで元の色に戻ることを確認します。</summary>
+        /// <summary>選択時の色が入力中だけ示され、Leaveでその入力前の色に戻ることを確認します。</summary>
         [Fact]
         public void SelectionColorsShowWhileFocused()
         {
@@ -28,6 +28,10 @@ namespace RenveVel.Tests
                     other.Select();
                     Assert.Equal(Color.Black, control.ForeColor);
                     Assert.Equal(Color.White, control.BackColor);
+                    control.BackColor = Color.Pink;
+                    control.Select();
+                    other.Select();
+                    Assert.Equal(Color.Pink, control.BackColor);
                 }
             }
         }
