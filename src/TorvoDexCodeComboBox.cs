@@ -354,7 +354,7 @@ namespace RenveVel
 
             get
             {
-                return (string)this.TextBoxCodeNo.Text;
+                return this.TextBoxCodeNo.Text;
             }
         }
 
